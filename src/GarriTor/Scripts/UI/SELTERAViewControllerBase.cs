@@ -246,6 +246,10 @@ namespace SELTERA
 				});
 
 			}
+			else
+			{
+				if (finishedCallback != null) finishedCallback();
+			}
 
 
 		}
