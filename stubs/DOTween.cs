@@ -13,9 +13,7 @@ namespace DG.Tweening
 
 	public enum LogBehaviour
 	{
-		Default,
-		Verbose,
-		ErrorsOnly
+		Default
 	}
 
 	public abstract class Tween
