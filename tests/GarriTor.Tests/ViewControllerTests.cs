@@ -139,6 +139,8 @@ namespace GarriTor.Tests
 			Assert.Same(vc, raised);
 			Assert.Equal(1, vc.closed);
 			Assert.True(finished);
+			vc.PresentViewController(false);
+			Assert.Equal(1f, vc.ParentUIElement.localScale.x);
 		}
 
 		[Fact]

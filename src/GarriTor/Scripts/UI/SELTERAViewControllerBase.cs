@@ -248,6 +248,7 @@ namespace SELTERA
 			}
 			else
 			{
+				ParentUIElement.localScale = Vector3.one;
 				if (finishedCallback != null) finishedCallback();
 			}
 
