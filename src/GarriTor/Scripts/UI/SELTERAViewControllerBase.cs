@@ -290,10 +290,10 @@ namespace SELTERA
 				if (finishedCallback != null) finishedCallback();
 			}
 		}
-		IEnumerator closevc(bool e)
+		IEnumerator closevc(bool enabled)
 		{
 			yield return null;
-			SetViewState(e);
+			SetViewState(enabled);
 		}
 
 		#endregion
